@@ -28,7 +28,7 @@ public class Position : MonoBehaviour {
 		} else {
 			hoops [0].localScale = new Vector3 (1, 1, 1);
 		}
-		if (rect.localPosition.x > 165 && rect.localPosition.x <= 412) {
+		if (rect.localPosition.x > 165 && rect.localPosition.x < 412) {
 			selected = "zebra";
 			CharacterStatus (selected);
 			hoops [1].localScale = new Vector3 (1.15f, 1.15f, 1.15f);
