@@ -1,0 +1,27 @@
+// Stand-in for the video ad SDK (UnityEngine.Advertisements) that unityads and Game_Manager call: a video is
+// ready once initialised while the network is reachable, and every show plays to the end.
+using System;
+
+namespace UnityEngine.Advertisements
+{
+    public enum ShowResult { Failed, Skipped, Finished }
+
+    public class ShowOptions
+    {
+        public Action<ShowResult> resultCallback;
+    }
+
+    public static class Advertisement
+    {
+        static bool initialized;
+        public static bool isSupported => true;
+        public static void Initialize(string gameId, bool testMode) => initialized = true;
+        public static bool IsReady(string placementId = null) => initialized && Application.internetReachability != NetworkReachability.NotReachable;
+
+        public static void Show(string placementId = "video", ShowOptions showOptions = null)
+        {
+            Console.WriteLine("Video ad shown: " + placementId);
+            showOptions?.resultCallback?.Invoke(ShowResult.Finished);
+        }
+    }
+}
