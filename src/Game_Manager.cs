@@ -33,6 +33,7 @@ public class Game_Manager : MonoBehaviour {
     public Text _gemsText;
     public int totalGems;
     bool disable;
+    int savedGems;
     public GameObject resume_btn;
     public GameObject revivalAds;
     GameObject[] go;
@@ -245,13 +246,14 @@ public class Game_Manager : MonoBehaviour {
                 PlayerPrefs.SetFloat("hiscore", score);
                 AppAdvisory.social.LeaderboardManager.ReportScore((int)PlayerPrefs.GetFloat("hiscore"));
             }
-            // This flag adds the run's gems to the saved total once per scene load, including
-            // after a revive.
+            // This flag adds the run's gems to the saved total once per game over; a revive clears
+            // it, and only the gems gathered since the last save are added.
             if (disable != true)
             {
                 PlayerPrefs.SetFloat("points", points);
-                int tGems = PlayerPrefs.GetInt("totalGems") + totalGems;
+                int tGems = PlayerPrefs.GetInt("totalGems") + totalGems - savedGems;
                 PlayerPrefs.SetInt("totalGems", tGems);
+                savedGems = totalGems;
                 disable = true;
             }
             scoreText.SetActive(false);
@@ -281,6 +283,7 @@ public class Game_Manager : MonoBehaviour {
                 hoop.SetActive(true);
                 lineGen.SetActive(true);
                 unityads.revive = false;
+                disable = false;
                 Time.timeScale = 0;
                 if (Input.anyKey)
                 {

@@ -104,8 +104,8 @@ public class GameTests : Play
         Assert.Equal(("Tap to Continue", 0f), (game.Start_txt.text, Time.timeScale));
         Run("press Space");
         Assert.Equal(1, Time.timeScale);
-        Run("hit line", "wait 1");
-        Assert.Equal(1, Pref("totalGems"));
+        Run("wait 5", "hit diamond", "hit line", "wait 1");
+        Assert.Equal(2, Pref("totalGems"));
     }
 
     [Fact]
