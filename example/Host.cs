@@ -90,6 +90,7 @@ public static class Host
         navigator.gameObject.AddComponent<AudioSource>();
         navigator.audio = new AudioClip("click");
         navigator.androidPath = "market://details?id=APP_ID_PLACEHOLDER";
+        navigator.iOsPath = "itms-apps://itunes.apple.com/app/idAPP_ID_PLACEHOLDER";
         return Add<AdsManager>("AdsManager");
     }
 

@@ -47,6 +47,6 @@ public class Navigator : MonoBehaviour {
 	public void Rate()
 	{
 		source.PlayOneShot (audio);
-		Application.OpenURL (androidPath);
+		Application.OpenURL (Application.platform == RuntimePlatform.IPhonePlayer ? iOsPath : androidPath);
 	}
 }

@@ -33,7 +33,7 @@ public class unityads : MonoBehaviour
 
         if(Advertisement.isSupported)
         {
-            Advertisement.Initialize(androidGameID, true);
+            Advertisement.Initialize(Application.platform == RuntimePlatform.IPhonePlayer ? iosGameID : androidGameID, Debug.isDebugBuild);
         }
     }
 

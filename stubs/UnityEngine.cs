@@ -237,6 +237,7 @@ namespace UnityEngine
 
     public static class Debug
     {
+        public static bool isDebugBuild;
         public static void Log(object message) => Console.WriteLine(message);
         public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
         public static void LogError(object message) => Console.WriteLine("Error: " + message);
@@ -253,7 +254,7 @@ namespace UnityEngine
     public static class Application
     {
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static RuntimePlatform platform => RuntimePlatform.Android;
+        public static RuntimePlatform platform = RuntimePlatform.Android;
         public static void Quit() { Console.WriteLine("Application.Quit"); Engine.quit = true; }
         public static void OpenURL(string url) => Console.WriteLine("OpenURL " + url);
     }

@@ -1,6 +1,7 @@
 using System.Linq;
 using AppAdvisory.social;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.Purchasing;
 using Xunit;
 
@@ -111,8 +112,11 @@ public class MenuTests : Play
     {
         Run("click Navigator.Rate");
         Assert.Contains("Sound: click\nOpenURL market://details?id=APP_ID_PLACEHOLDER", Printed().Replace("\r", ""));
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        Run("click Navigator.Rate");
+        Assert.Contains("OpenURL itms-apps://itunes.apple.com/app/idAPP_ID_PLACEHOLDER", Printed());
         Run("click Navigator.OnPlay");
-        Assert.Equal("game", Scene);
+        Assert.Equal(("game", "IOS_GAME_ID_PLACEHOLDER"), (Scene, Advertisement.gameId));
         Assert.Contains("Sound: click", Printed());
         Run("click Navigator.OnMain");
         Assert.Equal("main", Scene);
@@ -125,6 +129,7 @@ public class MenuTests : Play
     {
         var ana = Find<unityads>().Ana;
         Assert.False(ana.activeSelf);
+        Assert.Equal(("ANDROID_GAME_ID_PLACEHOLDER", false), (Advertisement.gameId, Advertisement.testMode));
         Run("click unityads.RewardAd");
         Assert.Equal(20, Pref("totalGems"));
         Run("net off", "click unityads.RewardAd");

@@ -22,6 +22,7 @@ public abstract class Play
         Time.timeScale = 1;
         AudioListener.volume = 1;
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        Application.platform = RuntimePlatform.Android;
         LeaderboardManager.bestScore = 0;
         CannonMovment.gameOver = false;
         Console.SetOut(output);
