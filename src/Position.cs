@@ -14,7 +14,7 @@ public class Position : MonoBehaviour {
 	public GameObject unlockBtn;
 
 	void Start() {
-		hp = FindObjectOfType (typeof(Hoop_Selection)) as Hoop_Selection;
+		hp = FindObjectOfType<Hoop_Selection> ();
 		selected = "tiger";
 		rect = GetComponent<RectTransform> ();
 	}
