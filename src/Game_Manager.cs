@@ -15,7 +15,7 @@ public class Game_Manager : MonoBehaviour {
     bool playAudio,replyaudio;
     Vector2 hoop_Pos;
     AdsManager ads;
-    GameObject[] li;
+    GameObject[] parentLines;
     public Image loader;
 
     GameObject[] gems_renderer;
@@ -209,8 +209,8 @@ public class Game_Manager : MonoBehaviour {
             }
 
             // Show revive ad button if Unity ads are Loaded, else Show Game Over Scene
-            li = GameObject.FindGameObjectsWithTag("parentline");
-            foreach (GameObject line in li)
+            parentLines = GameObject.FindGameObjectsWithTag("parentline");
+            foreach (GameObject line in parentLines)
             { line.GetComponent<LineController>().enabled = false; }
             // While an ad is ready, the loader drains at 0.25 per second, full to empty in 4
             // seconds at timeScale 1, unless the revive button was pressed. Image clamps
@@ -290,7 +290,7 @@ public class Game_Manager : MonoBehaviour {
                     Time.timeScale = 1f;
                     Start_txt.enabled = false;
                 }
-                foreach (GameObject g in li)
+                foreach (GameObject g in parentLines)
                 {
                     g.GetComponent<LineController>().enabled = true;
                 }
