@@ -251,8 +251,7 @@ public class Game_Manager : MonoBehaviour {
             if (disable != true)
             {
                 PlayerPrefs.SetFloat("points", points);
-                int tGems = PlayerPrefs.GetInt("totalGems") + totalGems - savedGems;
-                PlayerPrefs.SetInt("totalGems", tGems);
+                PlayerPrefs.SetInt("totalGems", PlayerPrefs.GetInt("totalGems") + totalGems - savedGems);
                 savedGems = totalGems;
                 disable = true;
             }
