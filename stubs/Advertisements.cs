@@ -13,12 +13,11 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        static bool initialized;
         public static string gameId;
         public static bool testMode;
         public static bool isSupported => true;
-        public static void Initialize(string gameId, bool testMode) => (initialized, Advertisement.gameId, Advertisement.testMode) = (true, gameId, testMode);
-        public static bool IsReady(string placementId = null) => initialized && Application.internetReachability != NetworkReachability.NotReachable;
+        public static void Initialize(string gameId, bool testMode) => (Advertisement.gameId, Advertisement.testMode) = (gameId, testMode);
+        public static bool IsReady(string placementId = null) => gameId != null && Application.internetReachability != NetworkReachability.NotReachable;
 
         public static void Show(string placementId = "video", ShowOptions showOptions = null)
         {
